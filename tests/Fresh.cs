@@ -22,5 +22,6 @@ public abstract class Fresh : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Directory.Delete(Application.persistentDataPath, true);
 	}
 }
