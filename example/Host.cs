@@ -88,9 +88,10 @@ public static class Host
 	{
 		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		string command = words.Length > 0 ? words[0] : "";
-		GameObject target = words.Length > 1 && command != "frames" && command != "key" ? Named(words[1]) : null;
+		bool named = words.Length > 1 && new[] { "press", "tap", "send", "trigger", "show" }.Contains(command);
+		GameObject target = named ? Named(words[1]) : null;
 		int frames = 1;
-		if (words.Length > 1 && target == null && command != "frames" && command != "key") {
+		if (named && target == null) {
 			return;
 		}
 		if (command == "press" && target != null) {
@@ -155,7 +156,7 @@ public static class Host
 		Console.WriteLine(target.name + ": tag " + target.tag + ", position " + target.transform.position);
 		foreach (Component c in target.GetComponents<Component>().Skip(1)) {
 			IEnumerable<string> values = c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
-				.Where(m => (m is FieldInfo || m is PropertyInfo) && !engineBases.Contains(m.DeclaringType) || m.Name == "enabled")
+				.Where(m => (m is FieldInfo || m is PropertyInfo) && (!engineBases.Contains(m.DeclaringType) || m.Name == "enabled"))
 				.Select(m => m.Name + " = " + Text(m is FieldInfo ? ((FieldInfo)m).GetValue(c) : ((PropertyInfo)m).GetValue(c)));
 			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", values));
 		}
