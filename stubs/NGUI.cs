@@ -38,11 +38,10 @@ public class UIButton : MonoBehaviour
 	public string pressedSprite;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
+	// A disabled button's collider is off, so the UI camera (the host) sends it no OnClick.
 	void OnClick()
 	{
-		if (isEnabled) {
-			EventDelegate.Execute(onClick);
-		}
+		EventDelegate.Execute(onClick);
 	}
 }
 
