@@ -19,10 +19,10 @@ public class TutorialLeftWindMachine : MonoBehaviour {
 		this.sw = false;
 		
 		Vector3 tempforceDirection = new Vector3(0, 0, 0);
-		// Uses the quaternion's z component as an angle in radians, not the Euler angle.
-		tempforceDirection.x = (1* Mathf.Cos(transform.localRotation.z)) - (1 * Mathf.Sin(transform.localRotation.z));
+		float angle = transform.localEulerAngles.z * Mathf.Deg2Rad;
+		tempforceDirection.x = (1* Mathf.Cos(angle)) - (1 * Mathf.Sin(angle));
 		tempforceDirection.x *= -1;
-		tempforceDirection.y = (1 * Mathf.Sin(transform.localRotation.z)) + (1 * Mathf.Cos(transform.localRotation.z));
+		tempforceDirection.y = (1 * Mathf.Sin(angle)) + (1 * Mathf.Cos(angle));
 		
 		this.forceDirection = tempforceDirection;
 		this.audio = GetComponent<AudioSource>();

@@ -20,9 +20,10 @@ public class TutorialPhysicSpring : MonoBehaviour {
 
 	void Start () {
 		Vector3 tempDirection = new Vector3(0, 0, 0);
-		// Direction is (-sin, cos) of the quaternion z component, straight up when unrotated.
-		tempDirection.x = -1 * Mathf.Sin(transform.localRotation.z);
-		tempDirection.y = 1 * Mathf.Cos(transform.localRotation.z);
+		// Direction is (-sin, cos) of the z rotation angle, straight up when unrotated.
+		float angle = transform.localEulerAngles.z * Mathf.Deg2Rad;
+		tempDirection.x = -1 * Mathf.Sin(angle);
+		tempDirection.y = 1 * Mathf.Cos(angle);
 		springDirection = tempDirection;
 
 		spring_animator = GetComponent(typeof(Animator)) as Animator;

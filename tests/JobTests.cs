@@ -10,6 +10,15 @@ public class JobTests : Fresh
 	private static string Sprite(string name) { return Find(name).GetComponent<UISprite>().spriteName; }
 	private static string[] Ads() { return SingletonBase<OmotenashiManager>.instance.shown.ToArray(); }
 
+	/// <summary>Turns NAME a quarter turn about z and sends MESSAGE, as the engine does to a placed gimmick.</summary>
+	private static GameObject Turned(string name, string message)
+	{
+		GameObject gimmick = Find(name);
+		gimmick.transform.localRotation = new Quaternion(0, 0, 0.70710678f, 0.70710678f);
+		gimmick.SendMessage(message);
+		return gimmick;
+	}
+
 	private static void Run(params string[] commands)
 	{
 		foreach (string command in commands) {
@@ -196,6 +205,12 @@ public class JobTests : Fresh
 		Rigidbody2D pulled = Host.Trigger(Find("TopDownMagnet"));
 		Assert.Equal(-10 * 125 * Time.frame, pulled.velocity.x, 3);
 		Assert.Equal(0, pulled.velocity.y);
+
+		Turned("RightWindMachine", "Awake");
+		Run("tap RightWindMachine/Switcher");
+		Rigidbody2D turned = Host.Trigger(Find("RightWindMachine"));
+		Assert.Equal(-10, turned.velocity.x, 3);
+		Assert.Equal(10, turned.velocity.y, 3);
 	}
 
 	[Fact]
@@ -217,6 +232,14 @@ public class JobTests : Fresh
 		Assert.Equal(new Color(1, 1, 1), dimmed.color);
 		Assert.Same(dimmed, spring.material);
 		Assert.Null(Find("FingerIcon"));
+		Turned("TutorialSpring", "Start").SendMessage("CallBackAnimation");
+		Assert.Equal(-7, Host.Trigger(Find("TutorialSpring")).velocity.x, 3);
+
+		Host.Boot("stage_4");
+		Turned("TutorialWindMachine", "Awake").SendMessage("ToggleSwitch");
+		Rigidbody2D blown = Host.Trigger(Find("TutorialWindMachine"));
+		Assert.Equal(10, blown.velocity.x, 3);
+		Assert.Equal(10, blown.velocity.y, 3);
 
 		Host.Boot("stage_1");
 		Assert.NotNull(Find("FingerIcon"));
