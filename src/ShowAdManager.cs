@@ -33,10 +33,6 @@ public class ShowAdManager : SingletonBase<ShowAdManager> {
 	//ステージにより表示位置を変更するアイコンの処理
 	public OmotenashiManager.AdPos defaultIconPos = OmotenashiManager.AdPos.BOTTOM_RIGHT;
 	public OmotenashiManager.AdPos irregularIconPos;
-	/// <summary>
-	/// Matched with Contains, so "stage_1" style names also match "10", "16" and "17" text within
-	/// longer ids.
-	/// </summary>
 	private string[] irregularIds = new string[]{"4", "10", "16", "17"};
 	private bool irregularStageFlag = false;
 
@@ -151,7 +147,7 @@ public class ShowAdManager : SingletonBase<ShowAdManager> {
 
 				// 特殊配置用カメラの呼び出しをするステージを探し、広告表記枠の位置を変更する
 				foreach(string id in irregularIds){
-					if(scene.Contains(id)){
+					if(scene == "stage_" + id){
 						irregularStageFlag = true;
 					}
 				}
@@ -190,7 +186,7 @@ public class ShowAdManager : SingletonBase<ShowAdManager> {
 			if(irregularStageFlag){
 				SingletonBase<OmotenashiManager>.instance.ShowIcon (showId, irregularIconPos);
 			}else{
-				SingletonBase<OmotenashiManager>.instance.ShowIcon (showId, OmotenashiManager.AdPos.BOTTOM_RIGHT);
+				SingletonBase<OmotenashiManager>.instance.ShowIcon (showId, defaultIconPos);
 			}
 			break;
 		case AdType.popup:

@@ -23,8 +23,8 @@ public class SilentCheckManager : SingletonBase<SilentCheckManager> {
 	void Update () {
 		//読み込み進行中はチェックしない
 		if(!init && SingletonBase<SilentCheckManager>.instance){
-			SilentModeCheck ();
 			init = true;
+			SilentModeCheck ();
 		}
 	}
 

@@ -371,9 +371,8 @@ public class TitleUI : MonoBehaviour {
 		button_leaderboard.SetActive(true);
 		button_policy.SetActive(true);
 		button_otoiawase.SetActive(true);
-		// Both sound buttons are made active here, whatever the current sound setting.
-		button_sound_on.SetActive(true);
-		button_sound_off.SetActive(true);
+		button_sound_on.SetActive(mydb.GetSound() != 1);
+		button_sound_off.SetActive(mydb.GetSound() == 1);
 		button_copyright.SetActive(true);
 	}
 	
