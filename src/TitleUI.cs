@@ -371,8 +371,9 @@ public class TitleUI : MonoBehaviour {
 		button_leaderboard.SetActive(true);
 		button_policy.SetActive(true);
 		button_otoiawase.SetActive(true);
-		button_sound_on.SetActive(mydb.GetSound() != 1);
-		button_sound_off.SetActive(mydb.GetSound() == 1);
+		bool soundOn = mydb.GetSound() == 1;
+		button_sound_on.SetActive(!soundOn);
+		button_sound_off.SetActive(soundOn);
 		button_copyright.SetActive(true);
 	}
 	
