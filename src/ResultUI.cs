@@ -110,15 +110,15 @@ public class ResultUI : MonoBehaviour {
 		// Only scenes named "stage_<number>" are saved; int.Parse throws if the suffix is not a
 		// plain number.
 		if (Application.loadedLevelName.IndexOf (stageFirstName) >= 0) {
-			Stage beStage = new Stage ();
+			Stage clearedStage = new Stage ();
 			string stageName = Application.loadedLevelName;
 			int nowStageID = int.Parse (stageName.Substring (stageFirstName.Length));
-			beStage.Id = nowStageID;
-			beStage.Name = stageName;
-			beStage.Bolt = num_screw;
+			clearedStage.Id = nowStageID;
+			clearedStage.Name = stageName;
+			clearedStage.Bolt = num_screw;
 			// Lock 0 marks the stage as cleared and playable.
-			beStage.Lock = 0;
-			db.UpdateStage (beStage);
+			clearedStage.Lock = 0;
+			db.UpdateStage (clearedStage);
 
 			//キャンペーン中は クリア数を計上し続ける
 			UpdateClear ();
@@ -272,7 +272,7 @@ public class ResultUI : MonoBehaviour {
 	 * return ゲームをクリアした場合はtrueを返す
 	 * 		ゲームをクリアしていない場合はfalseを返す
 	 */
-	public bool CheckGameClear(string NextScene)
+	public bool CheckGameClear(string nextScene)
 	{
 		// Matches any scene name containing "20", not only "stage_20".
 		if (Application.loadedLevelName.Contains("20") && clear) 
@@ -284,7 +284,7 @@ public class ResultUI : MonoBehaviour {
 				db.GameClear ();
 				if (endingSwticher != null) {
 					endingSwticher.SetActive (true);
-					endingSwticher.SendMessage ("SetNextScene", NextScene);
+					endingSwticher.SendMessage ("SetNextScene", nextScene);
 				}
 				Application.LoadLevel ("Ending");
 				return true;

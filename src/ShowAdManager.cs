@@ -166,9 +166,9 @@ public class ShowAdManager : SingletonBase<ShowAdManager> {
 			nowSceneType = SceneType.ending;
 		}
 		// NGUIカメラの設定
-		GameObject cObj = GameObject.Find ("NGUICamera");
-		if(cObj != null){
-			uiCamera = cObj.GetComponent<UICamera>();
+		GameObject uiCameraObject = GameObject.Find ("NGUICamera");
+		if(uiCameraObject != null){
+			uiCamera = uiCameraObject.GetComponent<UICamera>();
 		}
 
 		// 最終設定

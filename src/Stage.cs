@@ -10,7 +10,7 @@ public class Stage {
 	//入手しているボルトの現在数
 	private  int bolt;
 	//ロック解除の情報
-	private int rock;
+	private int lockState;
 	private int tutorial;
 	// Use this for initialization
 	public Stage () {
@@ -30,7 +30,7 @@ public class Stage {
 	
 	public bool IsLock(){
 		// Only the value 1 counts as locked.
-		if (rock == 1) {
+		if (lockState == 1) {
 			return true;
 		} else {
 			return false;
@@ -66,10 +66,10 @@ public class Stage {
 		
 	public int Lock {
 		get {
-			return this.rock;
+			return this.lockState;
 		}
 		set {
-			this.rock = value;
+			this.lockState = value;
 		}
 	}
 

@@ -55,7 +55,7 @@ public class TitleUI : MonoBehaviour {
 	/// Starts as title, the first enum value, so the first back press opens the exit panel.
 	/// </summary>
 	private State state;
-	private GameObject singleton;
+	private GameObject musicSingleton;
 
 	void Start () {
 		// 音設定はオフデフォルト
@@ -63,7 +63,7 @@ public class TitleUI : MonoBehaviour {
 		copyright.SetActive(false);
 
 		// シングルトンオブジェクトを取得
-		singleton = GameObject.Find("MusicSingleton");
+		musicSingleton = GameObject.Find("MusicSingleton");
 
 		// GameServiceManagerを取得
 		service = GameObject.Find("GameServiceManager").GetComponent<GameServiceManager>();
@@ -74,33 +74,33 @@ public class TitleUI : MonoBehaviour {
 		// DataBase情報
 		mydb = new DataBaseV2();
 
-		if (singleton != null){
-			singleton.SendMessage ("PlayBGM01");
+		if (musicSingleton != null){
+			musicSingleton.SendMessage ("PlayBGM01");
 		}
 
 		// タイトル画面 UserId Version表示
-		UILabel userIdLabelName = userIdLabel.GetComponent<UILabel>();
-		UILabel versionLabelName = versionLabel.GetComponent<UILabel>();
+		UILabel userIdUILabel = userIdLabel.GetComponent<UILabel>();
+		UILabel versionUILabel = versionLabel.GetComponent<UILabel>();
 
 		version = BundleVersion.version;
 		userId = UserIdManager.user_id;
 		// Pads the id with leading zeros to nine digits, then spaces it in threes: "12345" becomes
 		// "000 012 345".
-		string tempString = string.Empty;
+		string zeroPadding = string.Empty;
 		if (userId != string.Empty && userId != null){
 			// An id of nine or more characters gets no padding; Insert(7) needs at least seven
 			// characters after the first insert.
 			for(int i=0; i < 9-userId.Length; ++i){
-				tempString += "0";
+				zeroPadding += "0";
 			}
-			userId = tempString + userId;
+			userId = zeroPadding + userId;
 			userId = userId.Insert(3, " ");
 			userId = userId.Insert(7, " ");
-			userIdLabelName.text += userId.ToString();
+			userIdUILabel.text += userId.ToString();
 		}else{
-			userIdLabelName.text = string.Empty;
+			userIdUILabel.text = string.Empty;
 		}
-		versionLabelName.text += version.ToString();
+		versionUILabel.text += version.ToString();
 
 		// Index 0 is the slide-in tween and index 1 the slide-out tween, in component order on
 		// each plate; the back-key handler relies on that order.

@@ -16,9 +16,9 @@ public class TouchPad : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		GameObject[] tempswtobj = GameObject.FindGameObjectsWithTag("Switcher");
+		GameObject[] switcherObjects = GameObject.FindGameObjectsWithTag("Switcher");
 		
-		switcherList = new List<GameObject>(tempswtobj);
+		switcherList = new List<GameObject>(switcherObjects);
 		
 		preTouchList = new List<int>();
 		for(int i=0; i < MAX_TOUCH_COUNT; ++i){
