@@ -14,14 +14,11 @@ public class RightWindMachine : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		sw = false;
-		Vector3 tmp = new Vector3 (0, 0, 0);
 
 		//自分の向きや位置を基に、扇風機が向いている方向を計算して小石に加える力の方向ベクトルを求める
 		float angle = transform.localEulerAngles.z * Mathf.Deg2Rad;
-		tmp.x = 1*Mathf.Cos(angle) - 1*Mathf.Sin(angle);
-		tmp.y = 1*Mathf.Sin(angle) + 1*Mathf.Cos(angle);
-
-		forceDirection = tmp;
+		forceDirection.x = 1*Mathf.Cos(angle) - 1*Mathf.Sin(angle);
+		forceDirection.y = 1*Mathf.Sin(angle) + 1*Mathf.Cos(angle);
 
 		audio = GetComponent<AudioSource> ();
 	}

@@ -121,7 +121,6 @@ public class ShowAdManager : SingletonBase<ShowAdManager> {
 
 				if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonUp(0)) {
 					
-					bool down = Input.GetMouseButtonDown(0);
 					bool up = Input.GetMouseButtonUp(0);
 					
 					if (up && UICamera.selectedObject != null && UICamera.selectedObject == UICamera.hoveredObject) {

@@ -57,7 +57,7 @@ public class SilentCheckManager : SingletonBase<SilentCheckManager> {
 			result = 3;
 		}
 
-		SilentCheckManager.instance.mode = (SoundMode)System.Enum.ToObject (typeof(SoundMode), result);
+		SilentCheckManager.instance.mode = (SoundMode)result;
 
 		if (result != 3) {
 			// 消音設定

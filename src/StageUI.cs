@@ -41,8 +41,8 @@ public class StageUI : MonoBehaviour {
 				stage[k*5 +l] = mydb.GetStage("id",(k*5 +l+1).ToString());
 				ui_button = button_stage[k*5 +l].GetComponent<UIButton>();
 				ui_button.normalSprite = "ui_select_"+(k*5 +l+1).ToString();
-				ui_button.hoverSprite = "ui_select_pushed_"+(k*5 +l+1).ToString();;
-				ui_button.pressedSprite = "ui_select_pushed_"+(k*5 +l+1).ToString();;
+				ui_button.hoverSprite = "ui_select_pushed_"+(k*5 +l+1).ToString();
+				ui_button.pressedSprite = "ui_select_pushed_"+(k*5 +l+1).ToString();
 				if(stage[k*5 +l].Lock == 1){
 					ui_button.isEnabled = false;
 				}else{

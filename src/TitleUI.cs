@@ -96,11 +96,11 @@ public class TitleUI : MonoBehaviour {
 			userId = zeroPadding + userId;
 			userId = userId.Insert(3, " ");
 			userId = userId.Insert(7, " ");
-			userIdUILabel.text += userId.ToString();
+			userIdUILabel.text += userId;
 		}else{
 			userIdUILabel.text = string.Empty;
 		}
-		versionUILabel.text += version.ToString();
+		versionUILabel.text += version;
 
 		// Index 0 is the slide-in tween and index 1 the slide-out tween, in component order on
 		// each plate; the back-key handler relies on that order.

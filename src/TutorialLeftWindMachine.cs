@@ -18,13 +18,10 @@ public class TutorialLeftWindMachine : MonoBehaviour {
 	void Awake () {
 		this.sw = false;
 		
-		Vector3 tempforceDirection = new Vector3(0, 0, 0);
 		float angle = transform.localEulerAngles.z * Mathf.Deg2Rad;
-		tempforceDirection.x = (1* Mathf.Cos(angle)) - (1 * Mathf.Sin(angle));
-		tempforceDirection.x *= -1;
-		tempforceDirection.y = (1 * Mathf.Sin(angle)) + (1 * Mathf.Cos(angle));
-		
-		this.forceDirection = tempforceDirection;
+		this.forceDirection.x = (1* Mathf.Cos(angle)) - (1 * Mathf.Sin(angle));
+		this.forceDirection.x *= -1;
+		this.forceDirection.y = (1 * Mathf.Sin(angle)) + (1 * Mathf.Cos(angle));
 		this.audio = GetComponent<AudioSource>();
 		this.switcher = this.gameObject.transform.FindChild("Switcher").gameObject; 
 		this.switcher.SendMessage("TutorialLock");

@@ -19,14 +19,12 @@ public class TutorialPhysicSpring : MonoBehaviour {
 	private GameObject uiTutorial;
 
 	void Start () {
-		Vector3 tempDirection = new Vector3(0, 0, 0);
 		// Direction is (-sin, cos) of the z rotation angle, straight up when unrotated.
 		float angle = transform.localEulerAngles.z * Mathf.Deg2Rad;
-		tempDirection.x = -1 * Mathf.Sin(angle);
-		tempDirection.y = 1 * Mathf.Cos(angle);
-		springDirection = tempDirection;
+		springDirection.x = -1 * Mathf.Sin(angle);
+		springDirection.y = 1 * Mathf.Cos(angle);
 
-		spring_animator = GetComponent(typeof(Animator)) as Animator;
+		spring_animator = GetComponent<Animator>();
 		audioComp = GetComponents<AudioSource>();
 		this.switcher = this.gameObject.transform.FindChild("SpringSwitcher").gameObject; 
 		switcher.SendMessage("TutorialLock");
