@@ -42,7 +42,7 @@ public class SilentCheckManager : SingletonBase<SilentCheckManager> {
 	 * サイレントモードを判別します。
 	 */
 	void SilentModeCheck(){
-		int result = 3;
+		int result = (int)SoundMode.NORMAL;
 		// クラスにアクセスする
 		AndroidJavaClass jcSilent = new AndroidJavaClass("co.jp.dortedor.karakuri.silentcheck.SilentCheck");
 		AndroidJavaClass jcUnity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
@@ -53,16 +53,16 @@ public class SilentCheckManager : SingletonBase<SilentCheckManager> {
 
 		Debug.Log ("now mode -> " + mode.ToString());
 		// Values outside 1 to 3 are treated as normal.
-		if(result > 3 || result < 1){
-			result = 3;
+		if(result > (int)SoundMode.NORMAL || result < (int)SoundMode.SILENT){
+			result = (int)SoundMode.NORMAL;
 		}
 
 		SilentCheckManager.instance.mode = (SoundMode)result;
 
-		if (result != 3) {
+		if (result != (int)SoundMode.NORMAL) {
 			// 消音設定
 			AudioListener.volume = 0.0f;
-		} else if (result == 3) {
+		} else if (result == (int)SoundMode.NORMAL) {
 			// オプションの状態を確認し、設定を調節する
 			SetVolume ();
 		}
